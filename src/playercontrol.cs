@@ -66,15 +66,13 @@ public class playercontrol : MonoBehaviour
 
     /// <summary>
     /// Toggles the sprite once per blinkTime until the time is used up, then leaves it visible.
-    /// duration is reduced only by one frame's deltaTime per pass, not by blinkTime, so a 0.3 s
-    /// blink lasts well beyond three toggles.
     /// </summary>
     IEnumerator DoBlinks(float duration, float blinkTime)
     {
         SpriteRenderer ss = GetComponent<SpriteRenderer>();
         while (duration > 0.0f)
         {
-            duration -= Time.deltaTime;
+            duration -= blinkTime;
 
             //toggle renderer
             ss.enabled = !ss.enabled;
