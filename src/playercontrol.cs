@@ -119,15 +119,29 @@ public class playercontrol : MonoBehaviour
         {
             Jump();
         }
-        // Releasing either arrow stops movement. Holding right and releasing left therefore also
-        // stops the player.
+        // Releasing an arrow stops movement, unless the other arrow is still held: then the
+        // player walks that way.
         if (Input.GetKeyUp(KeyCode.RightArrow))
         {
-            Idle();
+            if (Input.GetKey(KeyCode.LeftArrow))
+            {
+                MoveLeft();
+            }
+            else
+            {
+                Idle();
+            }
         }
         if (Input.GetKeyUp(KeyCode.LeftArrow))
         {
-            Idle();
+            if (Input.GetKey(KeyCode.RightArrow))
+            {
+                MoveRight();
+            }
+            else
+            {
+                Idle();
+            }
         }
 
         Move();

@@ -21,7 +21,7 @@ namespace UnityEngine
             doomed.Clear();
             contacts.Clear();
             time = 0;
-            Input.Clear();
+            Input.Clear(true);
         }
 
         static List<T> Live<T>() where T : Component =>

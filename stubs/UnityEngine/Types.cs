@@ -61,19 +61,34 @@ namespace UnityEngine
 
     public enum KeyCode { LeftArrow, RightArrow, UpArrow }
 
-    /// <summary>The host presses and releases keys; each shows in the next frame only.</summary>
+    /// <summary>
+    /// The host presses and releases keys; each press or release shows in the next frame only, and
+    /// a pressed key stays held until it is released.
+    /// </summary>
     public static class Input
     {
-        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), held = new HashSet<KeyCode>();
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static void Press(KeyCode key) => down.Add(key);
-        public static void Release(KeyCode key) => up.Add(key);
+        public static bool GetKey(KeyCode key) => held.Contains(key);
 
-        internal static void Clear()
+        public static void Press(KeyCode key)
+        {
+            down.Add(key);
+            held.Add(key);
+        }
+
+        public static void Release(KeyCode key)
+        {
+            up.Add(key);
+            held.Remove(key);
+        }
+
+        internal static void Clear(bool newScene = false)
         {
             down.Clear();
             up.Clear();
+            if (newScene) held.Clear();
         }
     }
 
