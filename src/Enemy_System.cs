@@ -377,7 +377,6 @@ public class Enemy_System : MonoBehaviour
         {
             if (id_enemy == "lebah")
             {
-                var isi_suara = GetComponent<AudioSource>();
                 kejar = false;
                 pulang = true;
             }

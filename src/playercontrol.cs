@@ -232,56 +232,47 @@ public class playercontrol : MonoBehaviour
     
     void cek_m()
     {
-        int dial = 0;
-        m_game = dial != 0;
-        if (dial != 0)
-        {
-            transform.Translate(0f, 0f, 0f);
-        }
+        m_game = false;
     }
 
     void Move()
     {
-        int variable = 1;
-        m_game = variable != 0;
-        if (variable != 0)
+        m_game = true;
+        if (idMove == 1 && !isDead)
         {
-            if (idMove == 1 && !isDead)
+            if (!isJump)
             {
-                if (!isJump)
+                if (tembak)
                 {
-                    if (tembak)
-                    {
-                        anim.SetTrigger("run_shoot");
-                    }
-                    else
-                    {
-                        anim.SetTrigger("run");
-                    }
+                    anim.SetTrigger("run_shoot");
                 }
-                // 5 units per second, scaled by frame time. Translate moves the transform
-                // directly, so the speed is not affected by physics.
-                transform.Translate(1f * Time.deltaTime * 5f, 0f, 0f);
-                // The sign of x scale faces the sprite. The magnitude 0.8 must match the prefab
-                // scale, or facing will resize the player.
-                transform.localScale = new Vector3(0.8f, 0.8f, transform.localScale.z);
+                else
+                {
+                    anim.SetTrigger("run");
+                }
             }
-            if (idMove == 2 && !isDead)
+            // 5 units per second, scaled by frame time. Translate moves the transform
+            // directly, so the speed is not affected by physics.
+            transform.Translate(1f * Time.deltaTime * 5f, 0f, 0f);
+            // The sign of x scale faces the sprite. The magnitude 0.8 must match the prefab
+            // scale, or facing will resize the player.
+            transform.localScale = new Vector3(0.8f, 0.8f, transform.localScale.z);
+        }
+        if (idMove == 2 && !isDead)
+        {
+            if (!isJump)
             {
-                if (!isJump)
+                if (tembak)
                 {
-                    if (tembak)
-                    {
-                        anim.SetTrigger("run_shoot");
-                    }
-                    else
-                    {
-                        anim.SetTrigger("run");
-                    }
+                    anim.SetTrigger("run_shoot");
                 }
-                transform.Translate(-1f * Time.deltaTime * 5f, 0f, 0f);
-                transform.localScale = new Vector3(-0.8f, 0.8f, transform.localScale.z);
+                else
+                {
+                    anim.SetTrigger("run");
+                }
             }
+            transform.Translate(-1f * Time.deltaTime * 5f, 0f, 0f);
+            transform.localScale = new Vector3(-0.8f, 0.8f, transform.localScale.z);
         }
 
     }
