@@ -32,7 +32,7 @@ public class Enemy_System : MonoBehaviour
     Vector3 pos;
 
     public static bool mati;
-    float ss;
+    float speed_awal;
 
     private void Awake()
     {
@@ -44,7 +44,7 @@ public class Enemy_System : MonoBehaviour
     void Start ()
 	{
         // Keeps the inspector speed so the burung can get it back after being held at zero.
-        ss = speed;
+        speed_awal = speed;
         cek_gerak = gerak_kanan;
         cha = GameObject.Find("Char");
         anim = gameObject.GetComponent<Animator>();
@@ -93,7 +93,7 @@ public class Enemy_System : MonoBehaviour
                 speed = 0;
             } else
             {
-                speed = ss;
+                speed = speed_awal;
             }
         }
         else if (id_enemy == "kontol")

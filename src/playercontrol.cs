@@ -69,20 +69,20 @@ public class playercontrol : MonoBehaviour
     /// </summary>
     IEnumerator DoBlinks(float duration, float blinkTime)
     {
-        SpriteRenderer ss = GetComponent<SpriteRenderer>();
+        SpriteRenderer sprite = GetComponent<SpriteRenderer>();
         while (duration > 0.0f)
         {
             duration -= blinkTime;
 
             //toggle renderer
-            ss.enabled = !ss.enabled;
+            sprite.enabled = !sprite.enabled;
 
             //wait for a bit
             yield return new WaitForSeconds(blinkTime);
         }
 
         //make sure renderer is enabled when we exit
-        ss.enabled = true;
+        sprite.enabled = true;
     }
 
     private void isnaniis()
@@ -385,20 +385,20 @@ public class playercontrol : MonoBehaviour
         }
     }
 
-    private void OnCollisionEnter2D(Collision2D colsss)
+    private void OnCollisionEnter2D(Collision2D collision)
     {
-        if (colsss.gameObject.CompareTag("moving"))
+        if (collision.gameObject.CompareTag("moving"))
         {
             // Parenting makes the player move with the platform. It requires the platform to have
             // no non-uniform scale that would distort the child.
-            transform.parent = colsss.transform;
+            transform.parent = collision.transform;
         }
 
-        if (colsss.gameObject.CompareTag("trampoline"))
+        if (collision.gameObject.CompareTag("trampoline"))
         {
             // A bounce needs the player to be more than 0.8 units above the trampoline's pivot, so
             // a side hit gives no boost.
-            if(transform.position.y > colsss.transform.position.y + 0.8f)
+            if(transform.position.y > collision.transform.position.y + 0.8f)
             {
                 gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.up * 600);
             }
@@ -407,9 +407,9 @@ public class playercontrol : MonoBehaviour
         // Landing anywhere above the boss pivot bounces the player without losing a life. Every
         // other contact costs a life, and knockback applies only when grounded and more than 0.1
         // units off centre.
-        if (colsss.gameObject.CompareTag("boss"))
+        if (collision.gameObject.CompareTag("boss"))
         {
-            if(transform.position.y > colsss.transform.position.y)
+            if(transform.position.y > collision.transform.position.y)
             {
                 gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.up * 400);
                 soundsystem.s_trampoline();
@@ -419,11 +419,11 @@ public class playercontrol : MonoBehaviour
                 if (!isJump)
                 {
                     StartCoroutine(DoBlinks(0.3f, 0.1f));
-                    if (transform.position.x < colsss.transform.position.x -0.1f)
+                    if (transform.position.x < collision.transform.position.x -0.1f)
                     {
                         gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.up * 200);
                         gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.left * 200);
-                    }else if (transform.position.x > colsss.transform.position.x + 0.1f)
+                    }else if (transform.position.x > collision.transform.position.x + 0.1f)
                     {
                         gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.up * 200);
                         gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 200);
@@ -437,12 +437,12 @@ public class playercontrol : MonoBehaviour
             
         }
 
-        if (colsss.gameObject.CompareTag("kura"))
+        if (collision.gameObject.CompareTag("kura"))
         {
             // Unlike the other enemies, a kura always blinks and always costs a life, even when
             // the player stomps it from above.
             StartCoroutine(DoBlinks(0.3f, 0.1f));
-            if(transform.position.y > colsss.transform.position.y+0.4f)
+            if(transform.position.y > collision.transform.position.y+0.4f)
             {
                 gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.up * 400);
             }
@@ -450,11 +450,11 @@ public class playercontrol : MonoBehaviour
             {
                 if (!isJump)
                 {
-                    if (transform.position.x < colsss.transform.position.x -0.1f)
+                    if (transform.position.x < collision.transform.position.x -0.1f)
                     {
                         gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.up * 200);
                         gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.left * 200);
-                    }else if (transform.position.x > colsss.transform.position.x + 0.1f)
+                    }else if (transform.position.x > collision.transform.position.x + 0.1f)
                     {
                         gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.up * 200);
                         gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 200);
@@ -469,9 +469,9 @@ public class playercontrol : MonoBehaviour
 
         // A stomp needs the player more than 0.4 units above the enemy. Otherwise the player loses
         // a life and, if grounded, is knocked away from it.
-        if (colsss.gameObject.CompareTag("jamur"))
+        if (collision.gameObject.CompareTag("jamur"))
         {
-            if (transform.position.y > colsss.transform.position.y + 0.4f)
+            if (transform.position.y > collision.transform.position.y + 0.4f)
             {
                 gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.up * 400);
                 soundsystem.s_trampoline();
@@ -481,12 +481,12 @@ public class playercontrol : MonoBehaviour
                 StartCoroutine(DoBlinks(0.3f, 0.1f));
                 if (!isJump)
                 {
-                    if (transform.position.x < colsss.transform.position.x - 0.1f)
+                    if (transform.position.x < collision.transform.position.x - 0.1f)
                     {
                         gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.up * 200);
                         gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.left * 200);
                     }
-                    else if (transform.position.x > colsss.transform.position.x + 0.1f)
+                    else if (transform.position.x > collision.transform.position.x + 0.1f)
                     {
                         gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.up * 200);
                         gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 200);
@@ -499,9 +499,9 @@ public class playercontrol : MonoBehaviour
             }
         }
 
-        if (colsss.gameObject.CompareTag("lebah"))
+        if (collision.gameObject.CompareTag("lebah"))
         {
-            if (transform.position.y > colsss.transform.position.y + 0.4f)
+            if (transform.position.y > collision.transform.position.y + 0.4f)
             {
                 gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.up * 400);
                 soundsystem.s_trampoline();
@@ -511,12 +511,12 @@ public class playercontrol : MonoBehaviour
                 StartCoroutine(DoBlinks(0.3f, 0.1f));
                 if (!isJump)
                 {
-                    if (transform.position.x < colsss.transform.position.x - 0.1f)
+                    if (transform.position.x < collision.transform.position.x - 0.1f)
                     {
                         gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.up * 200);
                         gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.left * 200);
                     }
-                    else if (transform.position.x > colsss.transform.position.x + 0.1f)
+                    else if (transform.position.x > collision.transform.position.x + 0.1f)
                     {
                         gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.up * 200);
                         gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 200);
