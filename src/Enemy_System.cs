@@ -163,8 +163,7 @@ public class Enemy_System : MonoBehaviour
 
     void gerak_lurus_horizontal()
     {
-        if
-            (gerak_kanan)
+        if (gerak_kanan)
         {
             transform.position = new Vector2(transform.position.x + speed * Time.deltaTime, transform.position.y);
             transform.localScale = new Vector2(1, transform.localScale.y);
